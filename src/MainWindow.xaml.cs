@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Media;
@@ -40,14 +41,25 @@ namespace TaskSniper
             var processes = Process.GetProcessesByName(programName);
             foreach (var process in processes)
             {
-                var processInfo = new ProcessInfo
+                try
                 {
-                    ProcessId = process.Id,
-                    ProcessName = process.ProcessName,
-                    MemoryUsage = process.WorkingSet64 / (1024 * 1024),
-                    Runtime = DateTime.Now - process.StartTime
-                };
-                processInfoList.Add(processInfo);
+                    var processInfo = new ProcessInfo
+                    {
+                        ProcessId = process.Id,
+                        ProcessName = process.ProcessName,
+                        MemoryUsage = process.WorkingSet64 / (1024 * 1024),
+                        Runtime = DateTime.Now - process.StartTime
+                    };
+                    processInfoList.Add(processInfo);
+                }
+                catch (Exception ex) when (ex is Win32Exception || ex is InvalidOperationException)
+                {
+                    // The process has exited, or access to its start time is denied: it is left out.
+                }
+                finally
+                {
+                    process.Dispose();
+                }
             }
             return processInfoList;
         }
@@ -88,9 +100,15 @@ namespace TaskSniper
             // status message is shown.
             foreach (var process in Process.GetProcessesByName(programName))
             {
-                // Kill throws if the process has already exited or access is denied, and the loop
-                // stops at the first failure.
-                process.Kill();
+                // Kill throws if the process has already exited or access is denied; that process is
+                // skipped and the loop goes on with the rest.
+                try
+                {
+                    process.Kill();
+                }
+                catch (Exception ex) when (ex is Win32Exception || ex is InvalidOperationException)
+                {
+                }
             }
         }
 
